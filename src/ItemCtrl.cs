@@ -105,7 +105,7 @@ public class ItemCtrl : MonoBehaviour {
 		}
 		if (id!=0&&GameData.backData[id]!=0)
 		{
-			currentBack=panPaZhe.GetComponent<ItemOnPlayers>().back[id-2];
+			currentBack=panPaZhe.GetComponent<ItemOnPlayers>().back[id-1];
 			currentBack.SetActive(true);
 			GameData.currentBack=id;
 			PlayerPrefs.SetInt("currentBack",id);
