@@ -253,6 +253,7 @@ public static class Scenes
 		var a = Body("fixedHand", 2, 2).AddComponent<PhysicalHand>();
 		var b = Body("freeHand", 2.4f, 2).AddComponent<PhysicalHand>();
 		a.isFixHand = true;
+		a.GetComponent<Rigidbody>().isKinematic = true;
 		a.anotherHand = b.gameObject;
 		b.anotherHand = a.gameObject;
 		a.force = b.force = 20;
