@@ -75,8 +75,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 
 	public class MeshRenderer : Behaviour
