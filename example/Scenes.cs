@@ -99,6 +99,7 @@ public static class Scenes
 		return s + " | texts: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "").Select(t => t.gameObject.name + " \"" + t.text + "\""));
 	}
 
+	/// <summary>An object at x, y from its parent; one with no parent stands on the wall's plane, z 1.111, where the climber hangs.</summary>
 	static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
 	{
 		var g = new GameObject(name);
