@@ -27,7 +27,8 @@ namespace UnityEngine
 		/// <summary>The angle between two directions, in degrees.</summary>
 		public static float Angle(Vector3 from, Vector3 to)
 		{
-			float d = from.normalized.x * to.normalized.x + from.normalized.y * to.normalized.y + from.normalized.z * to.normalized.z;
+			Vector3 a = from.normalized, b = to.normalized;
+			float d = a.x * b.x + a.y * b.y + a.z * b.z;
 			return (float)(Math.Acos(Math.Clamp(d, -1, 1)) * 180 / Math.PI);
 		}
 
