@@ -203,8 +203,11 @@ public class GameManager : MonoBehaviour
 	{
 		winImg.gameObject.SetActive(true);
 		gameStart=false;
-		GameData.currentLevel++;
-		GameData.unlockLevel++;
+		GameData.currentLevel=levelID+1;
+		if (levelID>=GameData.unlockLevel)
+		{
+			GameData.unlockLevel=levelID+1;
+		}
 		PlayerPrefs.SetInt("currentLevel",GameData.currentLevel);
 		PlayerPrefs.SetInt("unlockLevel",GameData.unlockLevel);
 		winGoldTxt.text=levelGold.ToString();

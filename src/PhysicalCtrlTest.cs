@@ -91,7 +91,7 @@ public class PhysicalCtrlTest : MonoBehaviour {
             float zhijiaoup = (angle - 40) / 2;
             // Time.deltaTime * 30 reaches 1 at about 33 ms per step, at which point the lerp snaps
             // straight to the target.
-            bodyBox.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(0, 0, angle + zhijiaoup)), Time.deltaTime * 30);
+            bodyBox.transform.rotation = Quaternion.Lerp(bodyBox.transform.rotation, Quaternion.Euler(new Vector3(0, 0, angle + zhijiaoup)), Time.deltaTime * 30);
             leftLegBox.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, zhijiaoup / 3));
             RightLegBox.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, zhijiaoup / 4));
         }
@@ -125,7 +125,7 @@ public class PhysicalCtrlTest : MonoBehaviour {
             float angle = Vector3.Angle(Vector3.down, tempvectorNormal);
             float zhijiaoup= (angle - 40) / 2;
             // Mirror of the right-hand branch, so angles and leg tilts are negated.
-            bodyBox.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(0, 0, -angle- zhijiaoup)), Time.deltaTime * 30);
+            bodyBox.transform.rotation = Quaternion.Lerp(bodyBox.transform.rotation, Quaternion.Euler(new Vector3(0, 0, -angle- zhijiaoup)), Time.deltaTime * 30);
             RightLegBox.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -zhijiaoup / 3));
             leftLegBox.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -zhijiaoup / 4));
         }

@@ -13,8 +13,8 @@ public class PhysicalHand : MonoBehaviour {
 		
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		if(isFixHand)
         {
             GetComponent<Rigidbody>().isKinematic = true;
@@ -22,7 +22,6 @@ public class PhysicalHand : MonoBehaviour {
         else
         {
             GetComponent<Rigidbody>().isKinematic = false;
-            // AddForce runs in Update, so the total push depends on frame rate.
             if (transform.position.y < anotherHand.transform.position.y + 0.3f)
             {
                 GetComponent<Rigidbody>().AddForce(Vector3.up*force);

@@ -241,6 +241,14 @@ public class GameTests
 		Assert.Equal(-3, Y("water"));
 		Scenes.Press("GameManager", "ClickToNextLevel", "25");
 		Assert.Equal("0", Scenes.loaded);
+
+		// A player at level 4 picks level 1 again and finishes it.
+		PlayerPrefs.SetInt("currentLevel", 4);
+		PlayerPrefs.SetInt("unlockLevel", 4);
+		ClimbToRocket();
+		Scenes.Wait(1.8f);
+		Tap();
+		Assert.Equal(new[] { 2, 4 }, new[] { PlayerPrefs.GetInt("currentLevel"), PlayerPrefs.GetInt("unlockLevel") });
 	}
 
 	[Fact]
