@@ -20,17 +20,17 @@ public class IAP : MonoBehaviour
 	{
 		ajo.Call ("showBannerGuangGao","0");
 	}
-	public void xianshichushihua(string tsts)
+	public void xianshichushihua(string message)
 	{
-	GameObject.Find("ts").GetComponent<Text>().text=tsts;
+	GameObject.Find("ts").GetComponent<Text>().text=message;
 	}
 	public void ShowChaPing(int id)
 	{
 		ajo.Call ("showChaPingGuangGao",id);
 	}
-	public void adhuidiao(string sss)
+	public void adhuidiao(string message)
 	{
-		GameObject.Find("ad").GetComponent<Text>().text=sss;
+		GameObject.Find("ad").GetComponent<Text>().text=message;
 	}
 	public void clickand()
 	{
