@@ -141,8 +141,8 @@ public class ItemCtrl : MonoBehaviour {
 	public void UnlockRandom()
 	{
 		List<int> hatNot=new List<int>();
-		List<int> itemNot=new List<int>();
-		int ht;
+		List<int> backNot=new List<int>();
+		int hatOrBack;
 		int hatNumber=0,backNumber=0;
 		for (int i = 0; i < 38; i++) {
 			
@@ -155,34 +155,34 @@ public class ItemCtrl : MonoBehaviour {
 			
 			if (GameData.backData[i]==0)
 			{
-				itemNot.Add(i);
+				backNot.Add(i);
 			}
 		}
 
 		if (hatNot.Count==0)
 		{
-			if (itemNot.Count==0)
+			if (backNot.Count==0)
 			{
 				return;
 			}
 			else
 			{
-				ht=1;
+				hatOrBack=1;
 			}
 		}
 		else
 		{
 			
-			if (itemNot.Count==0)
+			if (backNot.Count==0)
 			{
-				ht=0;
+				hatOrBack=0;
 			}
 			else
 			{
-				ht=Random.Range(0,2);
+				hatOrBack=Random.Range(0,2);
 			}
 		}
-		if (ht==0)
+		if (hatOrBack==0)
 		{
 				hatNumber=Random.Range(0,hatNot.Count);
 			GameData.hatData[hatNot[hatNumber]]=1;
@@ -192,13 +192,13 @@ public class ItemCtrl : MonoBehaviour {
 		}
 		else
 		{
-			backNumber=Random.Range(0,itemNot.Count);
-			GameData.backData[itemNot[backNumber]]=1;
-			PlayerPrefs.SetInt("back"+itemNot[backNumber],1);
+			backNumber=Random.Range(0,backNot.Count);
+			GameData.backData[backNot[backNumber]]=1;
+			PlayerPrefs.SetInt("back"+backNot[backNumber],1);
 			PlayerPrefs.SetInt("backyijiesuo",yijiesuob+1);
-			PlayerPrefs.SetInt("backjiesuo"+itemNot[backNumber],yijiesuob+1);
+			PlayerPrefs.SetInt("backjiesuo"+backNot[backNumber],yijiesuob+1);
 		}
-		if (ht==0)
+		if (hatOrBack==0)
 		{
 			
 			targeth=0;
@@ -208,7 +208,7 @@ public class ItemCtrl : MonoBehaviour {
 		else
 		{
 			targetb=0;
-			flashImg.rectTransform.SetParent(allBack[itemNot[backNumber]].transform);
+			flashImg.rectTransform.SetParent(allBack[backNot[backNumber]].transform);
 			moveb=true;
 		}
 		flashTime=Time.time;
