@@ -60,13 +60,11 @@ public class PlayerCtrl : MonoBehaviour {
             // less stay at 0.3, so the swing never shrinks too far.
             if (upDistance > 0.15f)//如果动画与地面的变点太小 动画左右移动范围会变小
             {
-                float t = 0.3f + upDistance * 0.7f;
-                ani.SetFloat("righthigh", t);
+                ani.SetFloat("righthigh", 0.3f + upDistance * 0.7f);
             }
             else
             {
-                float t = 0.3f;
-                ani.SetFloat("righthigh", t);
+                ani.SetFloat("righthigh", 0.3f);
             }
             isFixPosition = true;
             isFall = false;
@@ -89,13 +87,11 @@ public class PlayerCtrl : MonoBehaviour {
             ani.SetBool("toleft", true);
             if (upDistance > 0.15f)
             {
-                float t = 0.3f + upDistance * 0.7f;
-                ani.SetFloat("lefthigh", t);
+                ani.SetFloat("lefthigh", 0.3f + upDistance * 0.7f);
             }
             else
             {
-                float t = 0.3f;
-                ani.SetFloat("lefthigh", t);
+                ani.SetFloat("lefthigh", 0.3f);
             }
             isFixPosition = true;
             isFall = false;
