@@ -17,7 +17,6 @@ public class PhysicalCtrlTest : MonoBehaviour {
     public PlayerCtrl.GuDingHand fixHand;
     public float upForce;
 
-    Vector3 mvelocity;
     public GameObject bodyBox;
     public GameObject leftLegBox;
     public GameObject RightLegBox;
@@ -54,18 +53,16 @@ public class PhysicalCtrlTest : MonoBehaviour {
     {
         if (fixHand == PlayerCtrl.GuDingHand.RIGHT)//左手运动
         {
-            mvelocity = leftHand.GetComponent<Rigidbody>().velocity;
-            if (mvelocity.y<0)
+            if (leftHand.GetComponent<Rigidbody>().velocity.y < 0)
             {
                 // While the free hand is falling, it only gets pushed while it is less than 0.4
                 // above the pinned hand, so it settles near that height rather than climbing
                 // forever.
                 if (leftHand.transform.position.y < rightHand.transform.position.y + 0.4f)
                 {
-                    float t = 0.8f;
                     // Sideways push grows as the body drifts from 0.8 right of the pinned hand;
                     // e.g. body 0.5 right of it gives i = 0.3 and a push toward the right.
-                    float i = t - (body.transform.position.x - rightHand.transform.position.x);
+                    float i = 0.8f - (body.transform.position.x - rightHand.transform.position.x);
                     leftHand.GetComponent<Rigidbody>().AddForce(Vector3.up * upForce*0.7f);
                     body.GetComponent<Rigidbody>().AddForce(new Vector3(i, 1, 0) * upForce*1);
                     Debug.Log("0");
@@ -74,8 +71,7 @@ public class PhysicalCtrlTest : MonoBehaviour {
             }
             else
             {
-                float t = 0.9f;
-                float i = t - (body.transform.position.x - rightHand.transform.position.x);
+                float i = 0.9f - (body.transform.position.x - rightHand.transform.position.x);
                 leftHand.GetComponent<Rigidbody>().AddForce(Vector3.up * upForce*0.75f);
                 body.GetComponent<Rigidbody>().AddForce(new Vector3(i, 1, 0) * upForce*1);
             }
@@ -83,9 +79,7 @@ public class PhysicalCtrlTest : MonoBehaviour {
             // The visible box copies the physics body each step, so it has to be set after the
             // forces are applied.
             bodyBox.transform.position = body.transform.position;
-            Vector3 tempvector = body.transform.position - rightHand.transform.position;
-            Vector3 tempvectorNormal = tempvector.normalized;
-            float angle = Vector3.Angle(Vector3.down, tempvectorNormal);
+            float angle = Vector3.Angle(Vector3.down, (body.transform.position - rightHand.transform.position).normalized);
             // Extra tilt is half of whatever the arm angle exceeds 40 degrees; e.g. 70 degrees
             // gives 15, so the box turns 85 and the legs 5 and 3.75.
             float zhijiaoup = (angle - 40) / 2;
@@ -97,32 +91,25 @@ public class PhysicalCtrlTest : MonoBehaviour {
         }
         else if (fixHand == PlayerCtrl.GuDingHand.LEFT)//右手运动
         {
-            mvelocity = rightHand.GetComponent<Rigidbody>().velocity;
-            if (mvelocity.y < 0)
+            if (rightHand.GetComponent<Rigidbody>().velocity.y < 0)
             {
                 if (rightHand.transform.position.y < leftHand.transform.position.y + 0.4f)
                 {
-                    float t = -0.8f;
-                    float i = t - (body.transform.position.x - leftHand.transform.position.x);
                     rightHand.GetComponent<Rigidbody>().AddForce(Vector3.up * upForce*0.7f);
-                    // On this side the sideways component is a fixed -0.4, so the computed i does
-                    // not affect the force.
+                    // On this side the sideways component is a fixed -0.4.
                     body.GetComponent<Rigidbody>().AddForce(new Vector3(-0.4f, 1, 0) * upForce*2);
                 }
                 
             }
             else
             {
-                float t = -0.9f;
-                float i = t - (body.transform.position.x - leftHand.transform.position.x);
+                float i = -0.9f - (body.transform.position.x - leftHand.transform.position.x);
                 Debug.Log(i);
                 rightHand.GetComponent<Rigidbody>().AddForce(Vector3.up * upForce*0.75f);
                 body.GetComponent<Rigidbody>().AddForce(new Vector3(-0.4f, 1, 0) * upForce*1.1f);
             }
             bodyBox.transform.position = body.transform.position;
-            Vector3 tempvector = body.transform.position - leftHand.transform.position;
-            Vector3 tempvectorNormal = tempvector.normalized;
-            float angle = Vector3.Angle(Vector3.down, tempvectorNormal);
+            float angle = Vector3.Angle(Vector3.down, (body.transform.position - leftHand.transform.position).normalized);
             float zhijiaoup= (angle - 40) / 2;
             // Mirror of the right-hand branch, so angles and leg tilts are negated.
             bodyBox.transform.rotation = Quaternion.Lerp(bodyBox.transform.rotation, Quaternion.Euler(new Vector3(0, 0, -angle- zhijiaoup)), Time.deltaTime * 30);
