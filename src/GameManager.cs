@@ -236,9 +236,9 @@ public class GameManager : MonoBehaviour
 	{
 		jiXu.SetActive(false);
 		PlayerCtrl pc=player.GetComponent<PlayerCtrl>();
-		player.transform.position=new Vector3(0,player.GetComponent<PlayerCtrl>().misPosition.y,1.111f);
-		player.GetComponent<PlayerCtrl>().guDingHand=PlayerCtrl.GuDingHand.RIGHT;
-		player.GetComponent<PlayerCtrl>().rightTarget.transform.position=new Vector3(-0.4f,player.transform.position.y+0.8f,1.111f);
+		player.transform.position=new Vector3(0,pc.misPosition.y,1.111f);
+		pc.guDingHand=PlayerCtrl.GuDingHand.RIGHT;
+		pc.rightTarget.transform.position=new Vector3(-0.4f,player.transform.position.y+0.8f,1.111f);
 		Camera.main.transform.position=new Vector3(0f,player.transform.position.y+1.249f,-2.03f);
 		player.GetComponent<Animator>().Play("rr01");
 		player.GetComponent<Animator>().SetBool("toleft",false);
